@@ -85,7 +85,7 @@ namespace WindBot.Game.AI.Lemon
 
         public bool XYZ_No16()
         {
-            if (Util.GetBestAttack(Enemy) < 2300 && Enemy.MonsterZone.Length <= 2)
+            if (Util.GetBestAttack(Enemy) < 2300 && Enemy.GetMonsterCount() <= 2)
             {
                 return true;
             }
