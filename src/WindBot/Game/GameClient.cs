@@ -54,13 +54,17 @@ namespace WindBot.Game
                     duel.LastChainPlayer = -1;
                     break;
                 case "card":
-                    var (field, location, sequence) = GetPlace(words.Skip(1).ToArray());
+                {
+                    var (field, location, sequence) = GetPlace(words[1..]);
                     field.SetCard(location, sequence, ReadCard(location, words));
                     break;
+                }
                 case "remove":
-                    (field, location, sequence) = GetPlace(words.Skip(1).ToArray());
+                {
+                    var (field, location, sequence) = GetPlace(words[1..]);
                     field.RemoveCard(location, sequence);
                     break;
+                }
                 case "chaining":
                     duel.LastChainPlayer = int.Parse(words[1]);
                     break;
@@ -138,6 +142,7 @@ namespace WindBot.Game
             return field.GetCard(location, sequence);
         }
 
+        // P, LOCATION and SEQ, then anything.
         private (ClientField Field, CardLocation Location, int Sequence) GetPlace(string[] place)
         {
             return (duel.Fields[int.Parse(place[0])], Enum.Parse<CardLocation>(place[1]), int.Parse(place[2]));
