@@ -88,11 +88,12 @@ namespace WindBot.Game
         private (string Action, string Place) Choose(IEnumerable<(string Action, string Place)> offers)
         {
             ai.ClearSelections();
+            List<(string Action, string Place)> offered = offers.ToList();
             foreach (CardExecutor entry in executor.Executors)
             {
                 foreach (string action in GetActions(entry.Type))
                 {
-                    foreach (var offer in offers.Where(offer => offer.Action == action))
+                    foreach (var offer in offered.Where(offer => offer.Action == action))
                     {
                         if (executor.Takes(entry, GetCard(offer.Place)))
                             return offer;
