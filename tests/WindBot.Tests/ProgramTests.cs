@@ -83,6 +83,18 @@ namespace WindBot.Tests
         }
 
         [Fact]
+        public void TellarknightXyzSummonsDiamondOverATellarknightXyzWithMaterials()
+        {
+            List<string> answers = Play("SpTellarknight", "turn 0", "phase Main1",
+                "card 0 Extra 0 9272381 type=Monster,Xyz",
+                "card 0 MonsterZone 0 42589641 type=Monster,Xyz setcode=0x9c position=FaceUpAttack",
+                "idle spsummon=0:Extra:0",
+                "card 0 MonsterZone 0 42589641 type=Monster,Xyz setcode=0x9c materials=2 position=FaceUpAttack",
+                "idle spsummon=0:Extra:0");
+            Assert.Equal(new[] { "battle", "spsummon 0:Extra:0" }, answers);
+        }
+
+        [Fact]
         public void TellarknightTrapsAnswerOnlyTheOpponent()
         {
             List<string> answers = Play("SpTellarknight", "turn 1", "phase Main1",

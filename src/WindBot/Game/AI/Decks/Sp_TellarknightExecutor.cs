@@ -139,7 +139,7 @@ namespace WindBot.Game.AI.Decks
         }
         private bool ZeroMonster()
         {
-            return (CardContainer.GetMonsters(Bot.MonsterZone).Where(s => s.HasSetcode(159) && s.HasXyzMaterial()).ToList().Count > 0);
+            return (CardContainer.GetMonsters(Bot.MonsterZone).Where(s => s.HasSetcode(setcode) && s.HasXyzMaterial()).ToList().Count > 0);
         }
         private bool CXYZHope()
         {
