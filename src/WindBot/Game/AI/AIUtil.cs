@@ -6,7 +6,7 @@ namespace WindBot.Game.AI
 {
     public class AIUtil
     {
-        public DefaultCrad Df { get; }
+        public DefaultCard Df { get; }
         private ClientField Bot { get; }
         private ClientField Enemy { get; }
 
@@ -14,7 +14,7 @@ namespace WindBot.Game.AI
         {
             Bot = duel.Fields[0];
             Enemy = duel.Fields[1];
-            Df = new DefaultCrad(duel, this, ai);
+            Df = new DefaultCard(duel, this, ai);
         }
 
         // The highest attack among the field's monsters, -1 when it has none.

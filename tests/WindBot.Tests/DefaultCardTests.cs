@@ -7,7 +7,7 @@ using YGOSharp.OCGWrapper.Enums;
 
 namespace WindBot.Tests
 {
-    public class DefaultCradTests
+    public class DefaultCardTests
     {
         private readonly Duel duel = new Duel();
         private readonly GameAI ai = new GameAI();
@@ -15,7 +15,7 @@ namespace WindBot.Tests
         private readonly ClientField bot;
         private readonly ClientField enemy;
 
-        public DefaultCradTests()
+        public DefaultCardTests()
         {
             util = new AIUtil(duel, ai);
             bot = duel.Fields[0];
@@ -30,7 +30,7 @@ namespace WindBot.Tests
         [Fact]
         public void DefaultExtraSummonsInMain1OnlyWithoutTheAdvantage()
         {
-            DefaultCrad df = util.Df;
+            DefaultCard df = util.Df;
             duel.Turn = 2;
             duel.Phase = DuelPhase.Main1;
             bot.MonsterZone[0] = Monster(1000);
@@ -50,7 +50,7 @@ namespace WindBot.Tests
         [Fact]
         public void ExcitonKnightComparesTheCardCounts()
         {
-            DefaultCrad df = util.Df;
+            DefaultCard df = util.Df;
             bot.MonsterZone[0] = Monster(1000, 1000, CardPosition.FaceUpDefence);
             enemy.MonsterZone[0] = Monster(1500);
             enemy.SpellZone[0] = new ClientCard { Type = CardType.Trap };
@@ -70,7 +70,7 @@ namespace WindBot.Tests
         [Fact]
         public void ScrapDragonSelectsItsOwnCardThenTheStrongestEnemy()
         {
-            DefaultCrad df = util.Df;
+            DefaultCard df = util.Df;
             duel.Phase = DuelPhase.Main2;
             ClientCard own = bot.MonsterZone[0] = new ClientCard { Id = 2, Type = CardType.Monster };
             ClientCard weak = enemy.MonsterZone[0] = Monster(1000);

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace WindBot.Game.AI.Lemon
 {
-    public class DefaultCrad
+    public class DefaultCard
     {
         public Duel Duel { get; private set; }
         public ClientField Bot { get; private set; }
@@ -14,7 +14,7 @@ namespace WindBot.Game.AI.Lemon
         public AIUtil Util { get; }
         public GameAI AI { get; }
 
-        public DefaultCrad(Duel duel, AIUtil util, GameAI ai)
+        public DefaultCard(Duel duel, AIUtil util, GameAI ai)
         {
             Duel = duel;
             Bot = Duel.Fields[0];
