@@ -104,7 +104,7 @@ namespace WindBot.Game.AI.Decks
             AddExecutor(ExecutorType.Activate, CardId.SatellarknightVega, SatellarknightVegaEffect);
             AddExecutor(ExecutorType.Activate, CardId.SatellarknightAltair, SatellarknightAltairEffect);
             AddExecutor(ExecutorType.Activate, CardId.SatellarknightUnukalhai, SatellarknightUnukalhaiEffect);
-            AddExecutor(ExecutorType.Activate, CardId.SatellarknightDeneb, SatellarknightDeneb);
+            AddExecutor(ExecutorType.Activate, CardId.SatellarknightDeneb, SatellarknightDenebEffect);
             AddExecutor(ExecutorType.Activate, CardId.SatellarknightCapella);
             AddExecutor(ExecutorType.Activate, CardId.HeroicChallengerThousandBlades);
 
@@ -132,12 +132,12 @@ namespace WindBot.Game.AI.Decks
 
             AddExecutor(ExecutorType.SpSummon, CardId.Number86HeroicChampionRhongomyniad, Util.Df.DefaultExtra);
 
-            AddExecutor(ExecutorType.SpSummon, CardId.StellarknightConstellarDiamond, ZeroMonster);
+            AddExecutor(ExecutorType.SpSummon, CardId.StellarknightConstellarDiamond, StellarknightConstellarDiamondSummon);
             AddExecutor(ExecutorType.SpSummon, CardId.CXyzBarianHope);
 
             AddExecutor(ExecutorType.Repos, DefaultMonsterRepos);
         }
-        private bool ZeroMonster()
+        private bool StellarknightConstellarDiamondSummon()
         {
             return (CardContainer.GetMonsters(Bot.MonsterZone).Where(s => s.HasSetcode(setcode) && s.HasXyzMaterial()).ToList().Count > 0);
         }
@@ -206,7 +206,7 @@ namespace WindBot.Game.AI.Decks
             }
             return false;
         }
-        private bool SatellarknightDeneb()
+        private bool SatellarknightDenebEffect()
         {
             useSatellarknightDeneb = true;
             AI.SelectCard(CardId.SatellarknightAltair, CardId.SatellarknightVega, CardId.SatellarknightUnukalhai, CardId.SatellarknightCapella);
@@ -285,11 +285,11 @@ namespace WindBot.Game.AI.Decks
         }
         private bool SpellReinforcementOfTheArmy()
         {
-            bool Goblindbergh = false;
-            bool SatellarknightVeg = false;
-            bool SatellarknightUnukalha = false;
-            bool SatellarknightAltai = false;
-            bool SatellarknightDene = false;
+            bool hasGoblindbergh = false;
+            bool hasSatellarknightVega = false;
+            bool hasSatellarknightUnukalhai = false;
+            bool hasSatellarknightAltair = false;
+            bool hasSatellarknightDeneb = false;
 
             if (CardContainer.GetMonsters(Bot.Hand).Count == 0)
             {
@@ -300,29 +300,29 @@ namespace WindBot.Game.AI.Decks
             foreach (ClientCard card in CardContainer.GetMonsters(Bot.Hand))
             {
                 if (card.IsCode(CardId.Goblindbergh))
-                    Goblindbergh = true;
+                    hasGoblindbergh = true;
                 if (card.IsCode(CardId.SatellarknightVega))
-                    SatellarknightVeg = true;
+                    hasSatellarknightVega = true;
                 if (card.IsCode(CardId.SatellarknightUnukalhai))
-                    SatellarknightUnukalha = true;
+                    hasSatellarknightUnukalhai = true;
                 if (card.IsCode(CardId.SatellarknightAltair))
-                    SatellarknightAltai = true;
+                    hasSatellarknightAltair = true;
                 if (card.IsCode(CardId.SatellarknightDeneb))
-                    SatellarknightDene = true;
+                    hasSatellarknightDeneb = true;
             }
             IList<int> list = new List<int>();
 
-            if (!Goblindbergh)
+            if (!hasGoblindbergh)
             {
                 list.Add(CardId.Goblindbergh);
 
             }
-            else if (!SatellarknightVeg)
+            else if (!hasSatellarknightVega)
             {
                 list.Add(CardId.SatellarknightVega);
 
             }
-            else if (!SatellarknightDene)
+            else if (!hasSatellarknightDeneb)
             {
                 list.Add(CardId.SatellarknightDeneb);
             }
