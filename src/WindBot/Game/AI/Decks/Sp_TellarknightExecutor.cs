@@ -177,8 +177,7 @@ namespace WindBot.Game.AI.Decks
             if (Duel.Player == 0 || (Duel.Player == 1 && Duel.Phase == DuelPhase.End))
             {
                 int[] ids = { CardId.SatellarknightAltair, CardId.SatellarknightVega, CardId.SatellarknightUnukalhai, CardId.SatellarknightDeneb, CardId.SatellarknightCapella };
-                int id = Util.Df.getFirstCardInGrave(ids);
-                if (id != -1)
+                if (Util.Df.getFirstCardInGrave(ids) != -1)
                 {
                     AI.SelectCard(ids);
                     return true;

@@ -132,8 +132,7 @@ namespace WindBot.Game.AI.Lemon
             }
             else if (phase == DuelPhase.Main2) // メインフェイズ2
             {
-                int DisableOn = Util.GetBestAttack(Bot);
-                return Util.IsOneEnemyBetterThanValue(DisableOn);
+                return Util.IsOneEnemyBetterThanValue(Util.GetBestAttack(Bot));
             }
             return true;
         }
@@ -166,24 +165,22 @@ namespace WindBot.Game.AI.Lemon
                 List<ClientCard> monsters = Enemy.GetMonsters();
                 monsters.Sort(CardContainer.CompareCardAttack);
 
-                ClientCard Target = target;
-
-                if (Target == null)
+                if (target == null)
                 {
                     for (int i = monsters.Count - 1; i >= 0; --i)
                     {
                         if (monsters[i].IsAttack())
                         {
-                            Target = monsters[i];
+                            target = monsters[i];
                             break;
                         }
                     }
                 }
 
-                if (Target == null) return false;
+                if (target == null) return false;
 
                 AI.SelectCard(id);
-                AI.SelectNextCard(Target);
+                AI.SelectNextCard(target);
                 return true;
             }
             return true;
@@ -206,8 +203,7 @@ namespace WindBot.Game.AI.Lemon
         }
         public bool DefaultBreak()
         {
-            ClientCard BestTarget = Util.GetBestEnemyCard(false, false);
-            AI.SelectCard(BestTarget);
+            AI.SelectCard(Util.GetBestEnemyCard(false, false));
             return true;
         }
     }
